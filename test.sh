@@ -4,7 +4,7 @@ cd "$(dirname "$0")"
 setsid bash start.sh & pid=$!
 trap 'kill -- -$pid' EXIT
 h=http://127.0.0.1:8080 u=$h/redirectorpage.aspx p=0 f=0
-for i in {1..60}; do curl -sf $u >/dev/null || { kill -0 $pid && sleep 2; } || break; done
+for i in {1..60}; do curl -sf $u >/dev/null && break; kill -0 $pid && sleep 2 || break; done
 t() { # $1 name, $2 query, $3 status, $4 Location ('' for none), $5 y when the Sorry text shows
   r=$(curl -si "$u$2" | tr -d '\r') s=n
   [[ $r == *"Sorry, you can't go to this page direct"* ]] && s=y
